@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Configuration;
 using System.Diagnostics;
 using System.Drawing;
 using System.IO.Compression;
@@ -7,6 +8,7 @@ using System.Security.Principal;
 using System.Windows.Forms;
 using Microsoft.VisualBasic;
 using Microsoft.VisualBasic.CompilerServices;
+using Microsoft.Win32;
 
 namespace WindowsApp1
 {
@@ -47,6 +49,40 @@ namespace WindowsApp1
             lbl_system_exp.Visible = false;
             lbl_system_exp_2.Visible = false;
             btn_sysytem_download.Visible = false;
+        }
+
+        //チェック開始ボタン
+        private void btn_実行_Click(System.Object sender, System.EventArgs e)
+        {
+            //ランタイムのダウンロードページとファイル名、システムのセットアップファイルの設定
+            strURL = "https://www.microsoft.com/ja-jp/download/details.aspx?id=10910";
+            strFileName = "AccessRuntime_x86_ja-jp.exe";
+            strMelsatoURL = ConfigurationManager.AppSettings["MelsatoURL"];
+            strDownLoadFileName = "setup_32.exe";
+
+            //Access2010のランタイムがインストールされているか、レジストリで確認
+            RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Office\14.0\Access\InstallRoot");
+            if (key == null)
+            {
+                //未インストールのため、ダウンロードボタンとファイル情報を表示
+                lbl_filename.Text = strFileName;
+                lbl_file.Visible = true;
+                lbl_filename.Visible = true;
+                btn_ダウンロード.Visible = true;
+                btn_sysytem_download.Enabled = false;
+            }
+            else
+            {
+                key.Close();
+                lbl_runtime_result.Text = "Access2010のランタイムはインストールされています。";
+                btn_sysytem_download.Enabled = true;
+            }
+            lbl_runtime_result.Visible = true;
+
+            //システムのダウンロード部分を表示
+            lbl_system_exp.Visible = true;
+            lbl_system_exp_2.Visible = true;
+            btn_sysytem_download.Visible = true;
         }
 
         private void Label1_Click(System.Object sender, System.EventArgs e)
