@@ -79,5 +79,29 @@ namespace WindowsApp1.Tests
                 Registry.LocalMachine.DeleteSubKeyTree(@"SOFTWARE\Microsoft\Office", false);
             }
         }
+
+        [Fact]
+        public void ランタイムダウンロードでダウンロードページを開く()
+        {
+            TextWriter console = Console.Out;
+            var output = new StringWriter();
+            try
+            {
+                using (var form = new Main())
+                {
+                    form.Show();
+                    form.btn_実行.PerformClick();
+                    Console.SetOut(output);
+                    form.btn_ダウンロード.PerformClick();
+
+                    Assert.Contains("https://www.microsoft.com/ja-jp/download/details.aspx?id=10910", output.ToString());
+                    Assert.True(form.btn_sysytem_download.Enabled);
+                }
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+        }
     }
 }
