@@ -1,5 +1,8 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Net;
+using System.Windows.Forms;
 using Microsoft.Win32;
 using Xunit;
 
@@ -102,6 +105,87 @@ namespace WindowsApp1.Tests
             {
                 Console.SetOut(console);
             }
+        }
+
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void システムダウンロードで保存先にセットアップファイルを保存する(bool save)
+        {
+            byte[] served = { 0x4D, 0x5A, 1, 2, 3 };
+            int requests = 0;
+            string target = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"), "setup_32.exe");
+            Directory.CreateDirectory(Path.GetDirectoryName(target));
+            var listener = new HttpListener();
+            listener.Prefixes.Add("http://127.0.0.1:8765/");
+            listener.Start();
+            listener.BeginGetContext(result =>
+            {
+                HttpListenerContext context = listener.EndGetContext(result);
+                requests++;
+                context.Response.OutputStream.Write(served, 0, served.Length);
+                context.Response.Close();
+            }, null);
+
+            //保存ダイアログとインストール確認にUIスレッドのタイマーで答える
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += delegate
+            {
+                foreach (Form open in Application.OpenForms.Cast<Form>().ToList())
+                {
+                    ComboBox name = Find<ComboBox>(open, c => c.Text == "setup_32.exe");
+                    if (name != null)
+                    {
+                        name.Text = target;
+                        Find<Button>(open, c => c.Text == (save ? "Save" : "Cancel")).PerformClick();
+                    }
+                    Button no = Find<Button>(open, c => c.Text == "No");
+                    if (no != null)
+                    {
+                        no.PerformClick();
+                    }
+                }
+            };
+            try
+            {
+                using (var form = new Main())
+                {
+                    form.Show();
+                    form.btn_実行.PerformClick();
+                    form.btn_ダウンロード.PerformClick();
+                    timer.Start();
+                    form.btn_sysytem_download.PerformClick();
+                }
+                Assert.Equal(save, File.Exists(target));
+                Assert.Equal(save ? 1 : 0, requests);
+                if (save)
+                {
+                    Assert.Equal(served, File.ReadAllBytes(target));
+                }
+            }
+            finally
+            {
+                timer.Dispose();
+                listener.Close();
+                Directory.Delete(Path.GetDirectoryName(target), true);
+            }
+        }
+
+        private static T Find<T>(Control parent, Func<T, bool> match) where T : Control
+        {
+            foreach (Control child in parent.Controls)
+            {
+                T found = child as T;
+                if (found == null || !match(found))
+                {
+                    found = Find(child, match);
+                }
+                if (found != null)
+                {
+                    return found;
+                }
+            }
+            return null;
         }
     }
 }
