@@ -21,6 +21,7 @@ namespace WindowsApp1.Tests
             string store = Path.Combine(Path.GetTempPath(), "WindowsApp1.Tests.registry." + Guid.NewGuid().ToString("N"));
             Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", store);
         }
+
         [Fact]
         public void 起動時は結果とダウンロード部分が非表示で終了で閉じる()
         {
