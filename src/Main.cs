@@ -4,6 +4,7 @@ using System.Configuration;
 using System.Diagnostics;
 using System.Drawing;
 using System.IO.Compression;
+using System.Net;
 using System.Security.Principal;
 using System.Windows.Forms;
 using Microsoft.VisualBasic;
@@ -145,7 +146,20 @@ namespace WindowsApp1
             if (sf.ShowDialog() == DialogResult.OK)
             {
 
-                My.MyProject.Computer.Network.DownloadFile(strMelsatoURL, sf.FileName, "", "", true, 100, true);
+                try
+                {
+                    My.MyProject.Computer.Network.DownloadFile(strMelsatoURL, sf.FileName, "", "", true, 100, true);
+                }
+                catch (OperationCanceledException)
+                {
+                    //ダウンロードがキャンセルされたらインストールしない
+                    return;
+                }
+                catch (WebException ex)
+                {
+                    MessageBox.Show("ダウンロードに失敗しました。" + Environment.NewLine + ex.Message, "ダウンロードエラー", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    return;
+                }
 
 
                 if (MessageBox.Show("インストールを実行しますか？", "インストール確認", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1) == DialogResult.Yes)

@@ -109,11 +109,12 @@ namespace WindowsApp1.Tests
         }
 
         [Theory]
-        [InlineData(true)]
-        [InlineData(false)]
-        public void システムダウンロードで保存先にセットアップファイルを保存する(bool save)
+        [InlineData(true, true)]
+        [InlineData(false, true)]
+        [InlineData(true, false)]
+        public void システムダウンロードで保存先にセットアップファイルを保存する(bool save, bool served)
         {
-            byte[] served = { 0x4D, 0x5A, 1, 2, 3 };
+            byte[] setup = { 0x4D, 0x5A, 1, 2, 3 };
             int requests = 0;
             string target = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"), "setup_32.exe");
             Directory.CreateDirectory(Path.GetDirectoryName(target));
@@ -124,7 +125,9 @@ namespace WindowsApp1.Tests
             {
                 HttpListenerContext context = listener.EndGetContext(result);
                 requests++;
-                context.Response.OutputStream.Write(served, 0, served.Length);
+                //配れないときはサーバーエラーを返す
+                context.Response.StatusCode = served ? 200 : 500;
+                context.Response.OutputStream.Write(setup, 0, setup.Length);
                 context.Response.Close();
             }, null);
 
@@ -140,10 +143,10 @@ namespace WindowsApp1.Tests
                         name.Text = target;
                         Find<Button>(open, c => c.Text == (save ? "Save" : "Cancel")).PerformClick();
                     }
-                    Button no = Find<Button>(open, c => c.Text == "No");
-                    if (no != null)
+                    Button answer = Find<Button>(open, c => c.Text == "No" || c.Text == "OK");
+                    if (answer != null)
                     {
-                        no.PerformClick();
+                        answer.PerformClick();
                     }
                 }
             };
@@ -157,11 +160,11 @@ namespace WindowsApp1.Tests
                     timer.Start();
                     form.btn_sysytem_download.PerformClick();
                 }
-                Assert.Equal(save, File.Exists(target));
+                Assert.Equal(save && served, File.Exists(target));
                 Assert.Equal(save ? 1 : 0, requests);
-                if (save)
+                if (save && served)
                 {
-                    Assert.Equal(served, File.ReadAllBytes(target));
+                    Assert.Equal(setup, File.ReadAllBytes(target));
                 }
             }
             finally
