@@ -148,7 +148,7 @@ namespace WindowsApp1
 
                 try
                 {
-                    My.MyProject.Computer.Network.DownloadFile(strMelsatoURL, sf.FileName, "", "", true, 100, true);
+                    My.MyProject.Computer.Network.DownloadFile(strMelsatoURL, sf.FileName, "", "", true, 100000, true);
                 }
                 catch (OperationCanceledException)
                 {

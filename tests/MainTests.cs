@@ -125,6 +125,8 @@ namespace WindowsApp1.Tests
             {
                 HttpListenerContext context = listener.EndGetContext(result);
                 requests++;
+                //インターネット越しのサーバーのように、少し遅れて答える
+                System.Threading.Thread.Sleep(300);
                 //配れないときはサーバーエラーを返す
                 context.Response.StatusCode = served ? 200 : 500;
                 context.Response.OutputStream.Write(setup, 0, setup.Length);
