@@ -30,7 +30,7 @@ namespace WindowsApp1
         private PictureBox _PictureBox1;
         private Label _Label1;
         private Label _lbl_runtime_result;
-        private Button _btn_sysytem_download;
+        private Button _btn_system_download;
         private Button _btn_close;
 
 
@@ -49,7 +49,7 @@ namespace WindowsApp1
             btn_ダウンロード.Visible = false;
             lbl_system_exp.Visible = false;
             lbl_system_exp_2.Visible = false;
-            btn_sysytem_download.Visible = false;
+            btn_system_download.Visible = false;
         }
 
         //チェック開始ボタン
@@ -70,20 +70,20 @@ namespace WindowsApp1
                 lbl_file.Visible = true;
                 lbl_filename.Visible = true;
                 btn_ダウンロード.Visible = true;
-                btn_sysytem_download.Enabled = false;
+                btn_system_download.Enabled = false;
             }
             else
             {
                 key.Close();
                 lbl_runtime_result.Text = "Access2010のランタイムはインストールされています。";
-                btn_sysytem_download.Enabled = true;
+                btn_system_download.Enabled = true;
             }
             lbl_runtime_result.Visible = true;
 
             //システムのダウンロード部分を表示
             lbl_system_exp.Visible = true;
             lbl_system_exp_2.Visible = true;
-            btn_sysytem_download.Visible = true;
+            btn_system_download.Visible = true;
         }
 
         private void Label1_Click(System.Object sender, System.EventArgs e)
@@ -99,7 +99,7 @@ namespace WindowsApp1
             object IE = Interaction.CreateObject("InternetExplorer.Application", "");
             NewLateBinding.LateCall(IE, null, "Navigate", new object[] { strURL }, null, null, null, true);
             NewLateBinding.LateSet(IE, null, "Visible", new object[] { true }, null, null);
-            btn_sysytem_download.Enabled = true;
+            btn_system_download.Enabled = true;
         }
 
         private void lbl_result_Click(System.Object sender, System.EventArgs e)
@@ -115,7 +115,7 @@ namespace WindowsApp1
         }
 
         //助成金システムセットアップファイルダウンロード部分
-        private void btn_sysytem_download_Click(System.Object sender, System.EventArgs e)
+        private void btn_system_download_Click(System.Object sender, System.EventArgs e)
         {
 
             //SaveFileDialogクラスのインスタンスを作成
@@ -220,7 +220,7 @@ namespace WindowsApp1
             lbl_runtime_result = new Label();
             Label4 = new Label();
             lbl_system_exp = new Label();
-            btn_sysytem_download = new Button();
+            btn_system_download = new Button();
             Label5 = new Label();
             Label6 = new Label();
             btn_close = new Button();
@@ -359,16 +359,16 @@ namespace WindowsApp1
             lbl_system_exp.TabIndex = 15;
             lbl_system_exp.Text = "「システムダウンロード」ボタンをクリックし、助成金手続き管理システムをダウンロードして、";
             //
-            // btn_sysytem_download
+            // btn_system_download
             //
-            btn_sysytem_download.Font = new Font("メイリオ", 9.75F, FontStyle.Regular, GraphicsUnit.Point, 128);
-            btn_sysytem_download.Location = new Point(284, 468);
-            btn_sysytem_download.Margin = new Padding(7, 8, 7, 8);
-            btn_sysytem_download.Name = "btn_sysytem_download";
-            btn_sysytem_download.Size = new Size(200, 40);
-            btn_sysytem_download.TabIndex = 16;
-            btn_sysytem_download.Text = "システムダウンロード";
-            btn_sysytem_download.UseVisualStyleBackColor = true;
+            btn_system_download.Font = new Font("メイリオ", 9.75F, FontStyle.Regular, GraphicsUnit.Point, 128);
+            btn_system_download.Location = new Point(284, 468);
+            btn_system_download.Margin = new Padding(7, 8, 7, 8);
+            btn_system_download.Name = "btn_system_download";
+            btn_system_download.Size = new Size(200, 40);
+            btn_system_download.TabIndex = 16;
+            btn_system_download.Text = "システムダウンロード";
+            btn_system_download.UseVisualStyleBackColor = true;
             //
             // Label5
             //
@@ -406,7 +406,7 @@ namespace WindowsApp1
             Controls.Add(btn_close);
             Controls.Add(Label6);
             Controls.Add(Label5);
-            Controls.Add(btn_sysytem_download);
+            Controls.Add(btn_system_download);
             Controls.Add(lbl_system_exp);
             Controls.Add(Label4);
             Controls.Add(lbl_runtime_result);
@@ -565,20 +565,20 @@ namespace WindowsApp1
 
         internal virtual Label lbl_file { get; set; }
 
-        internal virtual Button btn_sysytem_download
+        internal virtual Button btn_system_download
         {
-            get { return _btn_sysytem_download; }
+            get { return _btn_system_download; }
             set
             {
-                EventHandler handler = btn_sysytem_download_Click;
-                if (_btn_sysytem_download != null)
+                EventHandler handler = btn_system_download_Click;
+                if (_btn_system_download != null)
                 {
-                    _btn_sysytem_download.Click -= handler;
+                    _btn_system_download.Click -= handler;
                 }
-                _btn_sysytem_download = value;
-                if (_btn_sysytem_download != null)
+                _btn_system_download = value;
+                if (_btn_system_download != null)
                 {
-                    _btn_sysytem_download.Click += handler;
+                    _btn_system_download.Click += handler;
                 }
             }
         }

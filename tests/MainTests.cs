@@ -34,7 +34,7 @@ namespace WindowsApp1.Tests
                 Assert.False(form.btn_ダウンロード.Visible);
                 Assert.False(form.lbl_system_exp.Visible);
                 Assert.False(form.lbl_system_exp_2.Visible);
-                Assert.False(form.btn_sysytem_download.Visible);
+                Assert.False(form.btn_system_download.Visible);
                 Assert.True(form.Visible);
 
                 form.btn_close.PerformClick();
@@ -63,8 +63,8 @@ namespace WindowsApp1.Tests
                     Assert.Equal(!installed, form.lbl_file.Visible);
                     Assert.Equal(!installed, form.lbl_filename.Visible);
                     Assert.Equal(!installed, form.btn_ダウンロード.Visible);
-                    Assert.True(form.btn_sysytem_download.Visible);
-                    Assert.Equal(installed, form.btn_sysytem_download.Enabled);
+                    Assert.True(form.btn_system_download.Visible);
+                    Assert.Equal(installed, form.btn_system_download.Enabled);
                     Assert.True(form.lbl_system_exp.Visible);
                     Assert.True(form.lbl_system_exp_2.Visible);
                     if (installed)
@@ -99,7 +99,7 @@ namespace WindowsApp1.Tests
                     form.btn_ダウンロード.PerformClick();
 
                     Assert.Contains("https://www.microsoft.com/ja-jp/download/details.aspx?id=10910", output.ToString());
-                    Assert.True(form.btn_sysytem_download.Enabled);
+                    Assert.True(form.btn_system_download.Enabled);
                 }
             }
             finally
@@ -160,7 +160,7 @@ namespace WindowsApp1.Tests
                     form.btn_実行.PerformClick();
                     form.btn_ダウンロード.PerformClick();
                     timer.Start();
-                    form.btn_sysytem_download.PerformClick();
+                    form.btn_system_download.PerformClick();
                 }
                 Assert.Equal(save && served, File.Exists(target));
                 Assert.Equal(save ? 1 : 0, requests);
